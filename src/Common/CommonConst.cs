@@ -23,6 +23,20 @@ namespace Common
         public const float CAMERA_X = 4;
     }
 
+    public static class STAGE
+    {
+        /// <summary>
+        /// Camera background colours, one for each stage in a cycle of four.
+        /// </summary>
+        public static readonly Color[] BG_COLOR =
+        {
+            new Color(0.55f, 0.80f, 0.95f),
+            new Color(0.95f, 0.75f, 0.50f),
+            new Color(0.60f, 0.85f, 0.60f),
+            new Color(0.30f, 0.30f, 0.50f)
+        };
+    }
+
     public static class TIME
     {
         public const float TAP_ADD = 0.4f;
