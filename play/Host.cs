@@ -122,6 +122,7 @@ public static class Host
         player.tag = "Player";
         player.AddComponent<Rigidbody2D>();
         player.AddComponent<BoxCollider2D>();
+        player.AddComponent<PlayerScript>();
         var flag = Make("ClearFlag", null, 40, 0);
         flag.tag = "Clear";
         var pole = flag.AddComponent<BoxCollider2D>();

@@ -123,6 +123,7 @@ public class StageControllerScript : MonoBehaviour
         RectangleADPanel = GameOverPanel.transform.Find("RectangleADPanel").gameObject;
         GameSkipPanel = MainCanvas.transform.Find("GameSkipPanel").gameObject;
         BtnPause = GameObject.Find("BtnPause").GetComponent<Button>();
+        BtnPause.onClick.AddListener(OnPause);
         Rb = Player.GetComponent<Rigidbody2D>();
         Bg = GameObject.FindGameObjectsWithTag("Bg");
         // Progress is 0 at x -4 and 1 at 1.1 units before the clear flag.

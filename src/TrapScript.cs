@@ -74,7 +74,7 @@ public class TrapScript : MonoBehaviour
         if(Camera.current.tag  == "MainCamera" && !RenderFlg)
         {	
             Debug.Log("発見");
-            if(ObjName == "RocketPrefab" || ObjName == "MovePinPrefab")
+            if(ObjName.StartsWith("TrapRocketPrefab") || ObjName.StartsWith("TrapMovePinPrefab"))
             {
                 StartCoroutine(ColChangeSprite1());
             }
