@@ -21,4 +21,15 @@ public class AudioManager : Singleton<AudioManager>
         BgmSource.volume = PlayerPrefs.GetFloat("AudioVolume", 1);
         BgmSource.Play();
     }
+
+    /// <summary>
+    /// Flips the volume between 1 and 0, saves it and applies it to the BGM.
+    /// </summary>
+    public float SwitchVolume()
+    {
+        float volume = PlayerPrefs.GetFloat("AudioVolume", 1) == 1 ? 0 : 1;
+        PlayerPrefs.SetFloat("AudioVolume", volume);
+        BgmSource.volume = volume;
+        return volume;
+    }
 }

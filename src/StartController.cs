@@ -29,6 +29,7 @@ public class StartController : MonoBehaviour
         {
             BtnAudio.GetComponent<Image>().sprite = AudioSprite[1];
         }
+        BtnAudio.GetComponent<Button>().onClick.AddListener(() => OnSE(Singleton<AudioManager>.Instance.SwitchVolume()));
         Singleton<AudioManager>.Instance.PlayBGM(0, false);
         // 純正広告の表示
         Singleton<AdMobManager>.Instance.ShowBanner(AdMobManager.BannerType.FOOTER);
