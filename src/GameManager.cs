@@ -13,6 +13,27 @@ public class GameManager : Singleton<GameManager>
         DontDestroyOnLoad(this.gameObject);
     }
 
+    void Start()
+    {
+        IOSLocalNotification.RegisterNotificationSettings();
+    }
+
+    /// <summary>
+    /// Leaving the app schedules a reminder one day ahead; coming back cancels it and clears the badge.
+    /// </summary>
+    void OnApplicationPause(bool pauseStatus)
+    {
+        if(pauseStatus)
+        {
+            IOSLocalNotification.SetNotification("ステージが待っています！", Common.TIME.NOTIFICATION);
+        }
+        else
+        {
+            IOSLocalNotification.CancelAllNotifications();
+            IOSLocalNotification.CleanIconBadge();
+        }
+    }
+
     public void AddPlayCount()
     {
         PlayCnt++;

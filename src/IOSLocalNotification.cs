@@ -1,4 +1,6 @@
+using System;
 using UnityEngine;
+using UnityEngine.iOS;
 /// <summary>
 /// ローカルプッシュ通知クラス
 /// </summary>
@@ -14,26 +16,35 @@ public class IOSLocalNotification
     /// </summary>
     public static void OpenAppSettingPage()
     {
+        Application.OpenURL("app-settings:");
     }
 
     public static void CleanIconBadge()
     {
+        NotificationServices.applicationIconBadgeNumber = 0;
     }
 
     /// <summary>
-    /// badgeNumber is 1 when callers omit it; the body ignores every argument.
+    /// badgeNumber is 1 when callers omit it. The notification fires delayTime seconds from now.
     /// </summary>
     public static void SetNotification(string message, int delayTime,
                                        int badgeNumber = 1)
     {
+        var notification = new LocalNotification();
+        notification.alertBody = message;
+        notification.fireDate = DateTime.Now.AddSeconds(delayTime);
+        notification.applicationIconBadgeNumber = badgeNumber;
+        NotificationServices.ScheduleLocalNotification(notification);
     }
 
 
     public static void RegisterNotificationSettings()
     {
+        NotificationServices.RegisterForNotifications(NotificationType.Alert | NotificationType.Badge | NotificationType.Sound);
     }
 
     public static void CancelAllNotifications()
     {
+        NotificationServices.CancelAllLocalNotifications();
     }
 }
