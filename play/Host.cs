@@ -37,7 +37,7 @@ public static class Host
                 default: Console.WriteLine("commands: load, put, frames, tap, click, pref, suspend, resume, show"); break;
             }
         }
-        catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is NullReferenceException)
+        catch (Exception e)
         {
             Console.WriteLine($"cannot do '{line}': {e.Message}");
         }
@@ -58,8 +58,7 @@ public static class Host
     private static GameObject UI(string name, GameObject parent)
     {
         var o = new GameObject(name);
-        o.AddComponent<RectTransform>();
-        o.transform.parent = parent?.transform;
+        o.AddComponent<RectTransform>().parent = parent?.transform;
         return o;
     }
 
@@ -92,14 +91,13 @@ public static class Host
         var main = UI("MainCanvas", null);
         main.AddComponent<Canvas>();
         var bgCanvas = UI("BgCanvas", null);
-        bgCanvas.AddComponent<Canvas>();
         for (int i = 0; i < 2; i++)
         {
             var bg = UI("Bg" + (i + 1), bgCanvas);
             bg.tag = "Bg";
-            bg.AddComponent<Image>();
-            bg.transform.localPosition = new Vector3(3000 * i, 0);
+            bg.AddComponent<Image>().transform.localPosition = new Vector3(3000 * i, 0);
         }
+        bgCanvas.AddComponent<Canvas>();
         UI("StageSlider", main).AddComponent<Slider>();
         UI("RateTxt", main).AddComponent<Text>();
         UI("BtnPause", main).AddComponent<Button>();
@@ -129,8 +127,7 @@ public static class Host
         pole.isTrigger = true;
         pole.size = new Vector2(1, 40);
         var bestFlag = Make("BestFlag", null);
-        bestFlag.AddComponent<SpriteRenderer>();
-        bestFlag.SetActive(false);
+        bestFlag.AddComponent<SpriteRenderer>().gameObject.SetActive(false);
         Make("StageController", null).AddComponent<StageControllerScript>().BestFlagPrefab = bestFlag;
     }
 
@@ -162,18 +159,15 @@ public static class Host
             o.AddComponent<TrapScript>().ObjSprite = Enumerable.Range(0, 3).Select(i => new Sprite { name = piece + i }).ToArray();
         }
         var status = o.AddComponent<SetPrefabStatus>();
-        typeof(SetPrefabStatus).GetField("ScaleX", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(status, scaleX);
-        typeof(SetPrefabStatus).GetField("ScaleY", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(status, scaleY);
+        var flags = BindingFlags.Instance | BindingFlags.NonPublic;
+        typeof(SetPrefabStatus).GetField("ScaleX", flags).SetValue(status, scaleX);
+        typeof(SetPrefabStatus).GetField("ScaleY", flags).SetValue(status, scaleY);
         o.SendMessage("OnValidate");
         o.transform.position = new Vector3(x, y);
     }
 
     private static string Show(GameObject o)
     {
-        if (o == null)
-        {
-            return "no such object";
-        }
         string Part(string label, object value) => value == null ? "" : $", {label} {value}";
         var button = o.GetComponent<Button>();
         return $"{o.name}: active {o.activeInHierarchy}, position {o.transform.position}"

@@ -44,13 +44,13 @@ public class BoxCollider2D : Collider2D
 
 public class PolygonCollider2D : Collider2D
 {
-    public Vector2[] points { get; set; } = { new(-0.5f, -0.5f), new(0.5f, 0.5f) };
+    public Vector2[] points { get; set; }
     internal override (Vector2, Vector2) Box => Around(points);
 }
 
 public class EdgeCollider2D : Collider2D
 {
-    public Vector2[] points { get; set; } = { new(-0.5f, 0), new(0.5f, 0) };
+    public Vector2[] points { get; set; }
     internal override (Vector2, Vector2) Box => Around(points);
 }
 
@@ -61,7 +61,7 @@ public class Rigidbody2D : Component
     public float gravityScale { get; set; } = 1;
 
     /// <summary>A force given over one 0.02 s physics step.</summary>
-    public void AddForce(Vector2 force) => velocity += force / mass * 0.02f;
+    public void AddForce(Vector2 force) => velocity += force * (0.02f / mass);
 }
 
 /// <summary>What a body hit: the other collider and its object.</summary>

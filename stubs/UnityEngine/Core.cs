@@ -80,7 +80,6 @@ public class GameObject : Object
         return c;
     }
 
-    /// <summary>Calls the named method, private ones too, on every script here.</summary>
     public void SendMessage(string methodName, object value = null) =>
         components.OfType<MonoBehaviour>().ToList().ForEach(s => Engine.Send(s, methodName, value));
 
@@ -123,7 +122,7 @@ public class MonoBehaviour : Behaviour
     }
 }
 
-/// <summary>Position adds up through the parents; rotation and scale are the object's own.</summary>
+/// <summary>Position adds up through the parents, kept when the parent changes; Find sees inactive children.</summary>
 public class Transform : Component
 {
     private Transform parentTransform;
@@ -138,7 +137,6 @@ public class Transform : Component
         set => localPosition = parent == null ? value : value - parent.position;
     }
 
-    /// <summary>Setting it keeps the world position.</summary>
     public Transform parent
     {
         get => parentTransform;
@@ -152,7 +150,6 @@ public class Transform : Component
         }
     }
 
-    /// <summary>A direct child by name, active or not.</summary>
     public Transform Find(string name) => children.FirstOrDefault(c => c.gameObject.name == name);
 }
 
