@@ -142,6 +142,7 @@ public class GameTests
         Run("frames 100");
         Assert.Equal(5, At("MoveTubePrefab").y, 3);
         Assert.True(At("TrapRocketPrefab").x < 24);
+        Assert.NotNull(C<SpriteRenderer>("TrapRocketPrefab").sprite);
         Assert.Equal("TrapPin0", C<SpriteRenderer>("TrapPin").sprite.name);
     }
 
