@@ -40,7 +40,7 @@ public class StageControllerScript : MonoBehaviour
 
     void Awake()
     {
-        Application.targetFrameRate = 60;
+        Application.targetFrameRate = Common.COMMON.FRAME_RATE;
         // StageNum 0 means no stage was chosen, so the number is parsed from the scene name from
         // index 5. A 6-character name takes one digit and a longer one takes two. int.Parse throws
         // on non-digits, and shorter names leave 0.
@@ -144,9 +144,9 @@ public class StageControllerScript : MonoBehaviour
 	// Update is called once per frame
 	void Update () 
     { 
-        // 9 equals PLAYER.SPEED, so only full running speed counts as running. Below it, once past
-        // x -4, the pause button is turned off.
-        if(Rb.velocity.x >= 9)
+        // Only full running speed counts as running. Below it, once past x -4, the pause button is
+        // turned off.
+        if(Rb.velocity.x >= Common.PLAYER.SPEED)
         {
             // InverseLerp clamps to 0..1, so positions before -4 read 0%.
             StageRate = Mathf.InverseLerp(FromX, ToX, Player.transform.position.x);
@@ -154,10 +154,8 @@ public class StageControllerScript : MonoBehaviour
             RateTxt.text = Mathf.RoundToInt(StageRate * 100).ToString() + "%/100%";;
             if(Player.transform.position.x >= -4 && !PauseFlg && !ClearFlg && !OverFlg)
             {
-                Vector3 pos = MainCamera.transform.position;
                 // The camera leads the player by 4 on x and keeps y at 0 and z at -10.
-                pos = new Vector3(Player.transform.position.x + 4, 0, -10);
-                MainCamera.transform.position = pos;  
+                MainCamera.transform.position = new Vector3(Player.transform.position.x + Common.PLAYER.CAMERA_X, 0, -10);
                 //背景移動
                 Vector2 BgPos = Bg[0].GetComponent<Image>().rectTransform.localPosition;
                 // The background moves 10 units per frame. After reaching -2040 it jumps to 3960,

@@ -13,7 +13,7 @@ public class StartController : MonoBehaviour
     // Use this for initialization
     void Awake () 
     {
-        Application.targetFrameRate = 60;
+        Application.targetFrameRate = Common.COMMON.FRAME_RATE;
     }
 
     void Start()

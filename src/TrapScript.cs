@@ -45,7 +45,7 @@ public class TrapScript : MonoBehaviour
             {
                 var angle = this.transform.rotation.eulerAngles;
                 // Turns 200° per second clockwise, scaled by deltaTime.
-                angle.z -= Time.deltaTime * 200;
+                angle.z -= Time.deltaTime * Common.TRAP.SPEED.SAW;
                 this.transform.rotation = Quaternion.Euler(angle);
             }
 
@@ -57,7 +57,7 @@ public class TrapScript : MonoBehaviour
                     // limits the tube to one 10-unit rise over 2 s.
                     var dis = transform.position.x - Player.transform.position.x;
                     //プレイヤーが2m以内に近づいたら移動
-                    if (dis < 2)
+                    if (dis < Common.TRAP.TUBE_DISTANCE)
                     {
                         iTween.MoveBy(this.gameObject, iTween.Hash("y", 10, "time", 2, "easeType", "linear"));
                         StopFlg = true;

@@ -9,9 +9,6 @@ namespace Common
 
     public static class PLAYER
     {
-        /// <summary>
-        /// Matches the run threshold of 9 in StageControllerScript.Update.
-        /// </summary>
         public const float SPEED = 9; 
         public const float MASS = 2;
         public const float GRAVITY = 6;
