@@ -46,7 +46,7 @@ public class SetPrefabStatus : MonoBehaviour
         if(name.StartsWith("TrapPin"))
         {
             ScaleX = Mathf.Max(1, ScaleX);
-            ScaleY = Mathf.Max(1, 1);
+            ScaleY = 1;
             // Each extra step adds 0.5 units of width, so ScaleX 3 gives 2. The polygon's bottom
             // matches the sprite edges and its top is 0.25 narrower on each side.
             var x = 1 + 0.5f * (ScaleX -1);

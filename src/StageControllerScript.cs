@@ -106,7 +106,7 @@ public class StageControllerScript : MonoBehaviour
     {
         SCREEN_W = Screen.width;
 		StageSlider = GameObject.Find("StageSlider");
-        RateTxt = GameObject.Find("RateTxt").gameObject.GetComponent<Text>();
+        RateTxt = GameObject.Find("RateTxt").GetComponent<Text>();
         RateTxt.text = "0%/100%";
         GameObject camera = GameObject.FindWithTag("MainCamera");
         // The edge sits 10 below the camera centre, the bottom of a size-10 view, and moves with
@@ -134,7 +134,7 @@ public class StageControllerScript : MonoBehaviour
         float TempBestPos = PlayerPrefs.GetFloat(Singleton<GameManager>.Instance.BestKey(), 0);
         if(TempBestPos > 0)
         {
-            GameObject BestFlag = Instantiate(BestFlagPrefab, new Vector3(TempBestPos, -4), Quaternion.identity) as GameObject;
+            Instantiate(BestFlagPrefab, new Vector3(TempBestPos, -4), Quaternion.identity);
         }
         // PlayCountの追加
         Singleton<GameManager>.Instance.AddPlayCount();
@@ -151,7 +151,7 @@ public class StageControllerScript : MonoBehaviour
             // InverseLerp clamps to 0..1, so positions before -4 read 0%.
             StageRate = Mathf.InverseLerp(FromX, ToX, Player.transform.position.x);
             StageSlider.GetComponent<Slider>().value = StageRate;
-            RateTxt.text = Mathf.RoundToInt(StageRate * 100).ToString() + "%/100%";;
+            RateTxt.text = Mathf.RoundToInt(StageRate * 100).ToString() + "%/100%";
             if(Player.transform.position.x >= -4 && !PauseFlg && !ClearFlg && !OverFlg)
             {
                 // The camera leads the player by 4 on x and keeps y at 0 and z at -10.
@@ -236,7 +236,7 @@ public class StageControllerScript : MonoBehaviour
         if(type == PanelType.RECTANGLE || type == PanelType.TAP_RECTANGLE)
         {
             Text StageRateTxt = GameOverPanel.transform.Find("StageRateTxt").gameObject.GetComponent<Text>();
-            StageRateTxt.text = Mathf.RoundToInt(StageRate * 100).ToString() + "%";;
+            StageRateTxt.text = Mathf.RoundToInt(StageRate * 100).ToString() + "%";
             GameOverPanel.SetActive(true);
         }
         if(type == PanelType.RECTANGLE)
@@ -283,7 +283,7 @@ public class StageControllerScript : MonoBehaviour
         // 20 entries.
         for (int i = 1; i <= 10; i++)
         {
-            GameObject Star = GameClearPanel.transform.Find("ClearStar").transform.Find("Star" + i.ToString()).gameObject;
+            GameObject Star = GameClearPanel.transform.Find("ClearStar").Find("Star" + i.ToString()).gameObject;
             StarList.Add(Star);
         }
         // Every burst starts from Star1's position at the moment of clear.
@@ -314,7 +314,6 @@ public class StageControllerScript : MonoBehaviour
     {
         var r = 5f; //円軌道の半径
         var time = 0.3f;
-        var interval = 0.2f;
         for (int i = 0; i < StarList.Count; i++)
         {
             StarList[i].transform.localScale = new Vector3(1, 1, 1);
