@@ -1,4 +1,4 @@
-// One test a job (shared/JOBS.md), through play/'s scenes and the stand-in's frames.
+// One test a job, through play/'s scenes and the stand-in's frames.
 using System;
 using System.IO;
 using System.Linq;
@@ -34,7 +34,7 @@ public class GameTests
     private static GameManager Game => Singleton<GameManager>.Instance;
 
     [Fact]
-    public void J1_TitleShowsSavedSoundSpriteBgmAndAds()
+    public void TitleShowsSavedSoundSpriteBgmAndAds()
     {
         Run("pref AudioVolume 0", "load Title", "frames 1");
         Assert.Equal("AudioOff", C<Image>("BtnAudio").sprite.name);
@@ -44,7 +44,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J2_SoundButtonFlipsSavesAndMutes()
+    public void SoundButtonFlipsSavesAndMutes()
     {
         string Sound() => $"{PlayerPrefs.GetFloat("AudioVolume", 9)} {C<Image>("BtnAudio").sprite.name} {C<AudioSource>("AudioManager").volume}";
         Run("load Title", "frames 1", "click BtnAudio");
@@ -54,7 +54,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J3_StageSetUpFromSceneName()
+    public void StageSetUpFromSceneName()
     {
         Run("pref BestPos1 12", "load Stage1", "frames 2");
         Assert.Equal((1, 1), (Game.StageNum, Game.PlayCnt));
@@ -70,7 +70,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J4_PlayerRunsCameraLeadsBackgroundsLoopTapJumps()
+    public void PlayerRunsCameraLeadsBackgroundsLoopTapJumps()
     {
         Run("load Stage2", "put LandRenga 0 -1 200 2", "frames 250");
         var x = At("Player").x;
@@ -84,7 +84,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J5_PauseStopsAndResumesButNotOnceStopped()
+    public void PauseStopsAndResumesButNotOnceStopped()
     {
         Run("load Stage2", "put LandRenga 0 -1 40 2", "frames 30", "click BtnPause", "frames 30");
         Assert.Equal((0f, true), (Time.timeScale, O("PauseBg").activeSelf));
@@ -97,7 +97,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J6_GameOverPanelByPlayCountAndBestSaved()
+    public void GameOverPanelByPlayCountAndBestSaved()
     {
         var trapStage = new[] { "load Stage2", "put LandRenga 0 -1 40 2", "put TrapPin 5 -0.5" };
         Run(trapStage);
@@ -118,7 +118,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J7_ClearShowsStageStarsAndResetsCount()
+    public void ClearShowsStageStarsAndResetsCount()
     {
         Run("load Stage2", "put LandRenga 20 -1 80 2", "frames 340");
         Assert.True(O("GameClearPanel").activeSelf);
@@ -130,7 +130,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J8_TrapsMoveOnlyOnceDrawn()
+    public void TrapsMoveOnlyOnceDrawn()
     {
         Run("load Stage2", "put LandRenga 0 -1 40 2", "put TrapRocketPrefab 24 3", "put TrapMovePinPrefab 5 3",
             "put TrapSawPrefab 8 3", "put MoveTubePrefab -7 -5", "put TrapPin 5 -0.5", "frames 11");
@@ -147,7 +147,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J9_PiecesSizedFromScale()
+    public void PiecesSizedFromScale()
     {
         Run("put LandEarth 0 0 21 21", "put LandRenga 0 0 3 2", "put TrapPin 0 0 3 1");
         Assert.Equal(new Vector2(2, 1), C<SpriteRenderer>("LandGrass").size);
@@ -158,7 +158,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J10_SuspendSchedulesReminderResumeCancels()
+    public void SuspendSchedulesReminderResumeCancels()
     {
         Run("load Title", "frames 1", "suspend");
         var reminder = NotificationServices.scheduledLocalNotifications.Single();
