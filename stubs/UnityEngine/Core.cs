@@ -66,7 +66,6 @@ public class GameObject : Object
 
     public string tag { get; set; } = "Untagged";
     public Transform transform { get; private set; }
-    public GameObject gameObject => this;
     public bool activeSelf => active;
     public bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
     public void SetActive(bool value) => active = value;
